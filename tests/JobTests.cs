@@ -156,4 +156,12 @@ public class JobTests
         Assert.Equal(speed, body.velocity.x, 3);
     }
 
+    [Fact]
+    public void PlayerMovement_pushes_its_body_along_the_axes()
+    {
+        Level.Feed("10 Horizontal=1");
+        Assert.True(At("MovementBall").x > 0);
+        Level.Feed("10 Vertical=1");
+        Assert.True(At("MovementBall").z > -6);
+    }
 }
