@@ -282,8 +282,9 @@ namespace UnityEngine
                 var from = body.transform.position;
                 var to = from + body.velocity * Time.deltaTime;
                 var box = body.GetComponent<BoxCollider>();
-                foreach (var other in boxes.Where(o => box != null && o.gameObject != body.gameObject && box.Overlaps(to, o)))
+                foreach (var other in boxes)
                 {
+                    if (box == null || other.gameObject == body.gameObject || !box.Overlaps(to, other)) continue;
                     now.Add((box, other));
                     now.Add((other, box));
                     if (!box.isTrigger && !other.isTrigger && other.GetComponent<Rigidbody>() == null)
