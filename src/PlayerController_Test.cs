@@ -10,6 +10,8 @@ public class PlayerController_Test : MonoBehaviour
     Rigidbody rb;
     bool jump;
     bool dash;
+    bool dashRight;
+    bool dashLeft;
     // Start is called before the first frame update
     void Start()
     {
@@ -30,6 +32,9 @@ public class PlayerController_Test : MonoBehaviour
         {
             dash = true;
         }
+
+        if (Input.GetKeyDown(KeyCode.D)) dashRight = true;
+        if (Input.GetKeyDown(KeyCode.A)) dashLeft = true;
     }
 
     void FixedUpdate()
@@ -52,7 +57,7 @@ public class PlayerController_Test : MonoBehaviour
         if(dash == true) //Failed attempt at a dash function
         {
 
-            if(Input.GetKeyDown(KeyCode.D) == true)
+            if(dashRight == true)
             {
                 dash = false;
                 rb.AddForce(dashForce, 0, 0, ForceMode.Impulse);
@@ -69,7 +74,7 @@ public class PlayerController_Test : MonoBehaviour
                 
             }
 
-            if(Input.GetKeyDown(KeyCode.A) == true)
+            if(dashLeft == true)
             {
                 dash = false;
                 rb.AddForce(-dashForce, 0, 0, ForceMode.Impulse);
@@ -88,7 +93,7 @@ public class PlayerController_Test : MonoBehaviour
             }
 
         }
-        
+        dashRight = dashLeft = false;
 
     }
 }

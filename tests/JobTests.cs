@@ -151,8 +151,10 @@ public class JobTests
         float speed = body.velocity.x;
         Level.Feed("1 Z");
         Level.Feed("1 Z D");
+        Level.Feed("1 Z");
         Assert.Equal(speed + 10, body.velocity.x, 3);
         Level.Feed("1 Z A");
+        Level.Feed("1 Z");
         Assert.Equal(speed, body.velocity.x, 3);
     }
 
